@@ -161,7 +161,7 @@ namespace ValidaCFDI
         /// </summary>
         private static string leeXML()
         {
-            using (XmlReader reader = XmlReader.Create(new StreamReader(archivoXML)))
+            using (XmlReader reader = XmlReader.Create(new StreamReader(archivoXML), new XmlReaderSettings { CloseInput = true }))
             {
                 while (reader.Read())
                 {
@@ -273,7 +273,16 @@ namespace ValidaCFDI
                     "&id=" + timbre;
                 // Uses the default endpoint from the application configuration.
                 ValidaCFDI.WebServiceSAT.ConsultaCFDIServiceClient servicio = new ValidaCFDI.WebServiceSAT.ConsultaCFDIServiceClient();
-                acuse = servicio.Consulta(datosCFDi);
+                try
+                {
+                    acuse = servicio.Consulta(datosCFDi);
+                    servicio.Close();
+                }
+                catch
+                {
+                    servicio.Abort();
+                    throw;
+                }
             }
         }
     }
